@@ -16,17 +16,23 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            foreach (var word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
-            {
-                if (int.TryParse(word, out int frames))
-                    for (int i = 0; i < frames; i++)
-                        Engine.Frame();
-                else if (Enum.TryParse(word, true, out KeyCode key))
-                    Engine.Frame(key);
-                else
-                    Console.WriteLine($"not a key or a number: {word}");
-            }
+            Play(line);
             Console.Write(Engine.Screen());
+        }
+    }
+
+    /// <summary>Runs one typed line: key names and frame counts, split by spaces.</summary>
+    public static void Play(string line)
+    {
+        foreach (var word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+        {
+            if (int.TryParse(word, out int frames))
+                for (int i = 0; i < frames; i++)
+                    Engine.Frame();
+            else if (Enum.TryParse(word, true, out KeyCode key))
+                Engine.Frame(key);
+            else
+                Console.WriteLine($"not a key or a number: {word}");
         }
     }
 }

@@ -141,7 +141,7 @@ public static class Scenes
             shift.rings.Add(Child(exit, Sprite("Exit Ring " + i, x, y, 1 + i * 0.5f, 1 + i * 0.5f, Color.clear)));
     }
 
-    static void Tile(float x, float y, GameObject blip)
+    internal static Surround Tile(float x, float y, GameObject blip)
     {
         var tile = Sprite("Tile", x, y, 1, 1, Color.white);
         var surround = tile.AddComponent<Surround>();
@@ -154,6 +154,7 @@ public static class Scenes
             side.AddComponent<Filler>().moveSpeed = 10;
             surround.sides.Add(side);
         }
+        return surround;
     }
 
     static void Ring(float x, float y, GameObject blip, bool alt)
@@ -174,7 +175,7 @@ public static class Scenes
     }
 
     /// <summary>A line that never grows: part of the field.</summary>
-    static GameObject FixedLine(string name, string tag, float x, float y, float angle, float length)
+    internal static GameObject FixedLine(string name, string tag, float x, float y, float angle, float length)
     {
         var go = LineBody(name, tag, x, y);
         go.transform.rotation = Quaternion.Euler(0, 0, angle);
