@@ -54,6 +54,20 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void SetInStoneStopsGrowingLinesAndStartPoints()
+    {
+        Load(2);
+        Play("30 RightArrow 5");
+        var line = Get<Line>("First Line");
+        Get<RestartLevel>("Respawn").SetInStone();
+        float length = line.transform.localScale.x;
+        Play("5");
+        Assert.False(line.alive);
+        Assert.Equal(length, line.transform.localScale.x);
+        Assert.True(Get<StartPoint>("Alt Start").spawned);
+    }
+
+    [Fact]
     public void SweeperTouchingAGrowingLineRestarts()
     {
         Load(1);
