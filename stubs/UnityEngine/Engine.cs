@@ -57,7 +57,7 @@ namespace UnityEngine
             foreach (var b in behaviours)
                 Send(b, "Update");
             Triggers();
-            foreach (var go in removals.ToList())
+            foreach (var go in removals)
                 Remove(go);
             removals.Clear();
             objects.RemoveAll(go => go.destroyed);
