@@ -141,6 +141,11 @@ public class Line : MonoBehaviour
     {
         if (alive)
         {
+            // A target the sweeper has deleted is dropped, so the cast below finds the next one.
+            if (checking && youhurt == null)
+            {
+                checking = false;
+            }
             // Reacts once the tip has passed the stored hit. Either the distance from the tip to
             // the hit point has grown past the score saved when it was found, or the tip has
             // crossed dontpass along its travel axis. The distance is |dx + dy|, which is valid

@@ -171,6 +171,20 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void LineAimingAtASweptLineGoesOnToTheNextOne()
+    {
+        Load(1);
+        Play("157 UpArrow 18 RightArrow 80 DownArrow 1 LeftArrow 1");
+        var swept = Drawn()[0];
+        var aiming = Drawn()[3];
+        Play("90");
+        Assert.True(swept == null);
+        Assert.False(aiming.alive);
+        Assert.Equal(-15.9f, aiming.checker.transform.position.x, 1);
+        Assert.Contains(Named("Left"), aiming.attached);
+    }
+
+    [Fact]
     public void PelletRaisesTheScoreAndTheStoredBest()
     {
         Load(1);
