@@ -16,19 +16,19 @@ public class Line : MonoBehaviour
     public GameObject checker;
     public bool first;
     [System.NonSerialized]
-    public GameObject yourmom;
+    public GameObject parentLine;
     private float store;
     private Vector3 point;
     private bool checking = false;
     [System.NonSerialized]
-    public GameObject youhurt;
+    public GameObject target;
     private int type;
     [System.NonSerialized]
     public bool startDir;
     [System.NonSerialized]
     public bool alive = true;
     [System.NonSerialized]
-    public int xornot = 0;
+    public int direction = 0;
     [System.NonSerialized]
     public List<GameObject> attached = new List<GameObject>();
     private float dontpass = 0;
@@ -71,25 +71,25 @@ public class Line : MonoBehaviour
                 {
                     transform.rotation = Quaternion.Euler(new Vector3(0, 0, 180));
                     startDir = true;
-                    xornot = 1;
+                    direction = 1;
                 }
                 else if (Input.GetKeyDown(KeyCode.RightArrow) || Input.GetKeyDown(KeyCode.D))
                 {
                     transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
                     startDir = true;
-                    xornot = 2;
+                    direction = 2;
                 }
                 else if (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W))
                 {
                     transform.rotation = Quaternion.Euler(new Vector3(0, 0, 90));
                     startDir = true;
-                    xornot = 3;
+                    direction = 3;
                 }
                 else if (Input.GetKeyDown(KeyCode.DownArrow) || Input.GetKeyDown(KeyCode.S))
                 {
                     transform.rotation = Quaternion.Euler(new Vector3(0, 0, 270));
                     startDir = true;
-                    xornot = 4;
+                    direction = 4;
                 }
             }
             if (!first || (first && startDir))
@@ -142,7 +142,7 @@ public class Line : MonoBehaviour
         if (alive)
         {
             // A target the sweeper has deleted is dropped, so the cast below finds the next one.
-            if (checking && youhurt == null)
+            if (checking && target == null)
             {
                 checking = false;
             }
@@ -150,7 +150,7 @@ public class Line : MonoBehaviour
             // the hit point has grown past the score saved when it was found, or the tip has
             // crossed dontpass along its travel axis. The distance is |dx + dy|, which is valid
             // only because the line moves along a single axis.
-            if (Mathf.Abs(point.x - checker.transform.position.x + (point.y - checker.transform.position.y)) > store || (xornot == 1 && dontpass >= checker.transform.position.x) || (xornot == 2 && dontpass <= checker.transform.position.x) || (xornot == 3 && dontpass <= checker.transform.position.y) || (xornot == 4 && dontpass >= checker.transform.position.y))
+            if (Mathf.Abs(point.x - checker.transform.position.x + (point.y - checker.transform.position.y)) > store || (direction == 1 && dontpass >= checker.transform.position.x) || (direction == 2 && dontpass <= checker.transform.position.x) || (direction == 3 && dontpass <= checker.transform.position.y) || (direction == 4 && dontpass >= checker.transform.position.y))
             {
                 if (checking)
                 {
@@ -165,11 +165,11 @@ public class Line : MonoBehaviour
                     {
                         // Turns off the line that was hit so the second raycast can look past it,
                         // then links the two lines both ways so the sweeper can unlink them later.
-                        youhurt.GetComponent<Collider>().enabled = false;
+                        target.GetComponent<Collider>().enabled = false;
                         CheckingForLine();
-                        youhurt.GetComponent<Line>().attached.Add(gameObject);
-                        attached.Add(youhurt);
-                        youhurt.GetComponent<Collider>().enabled = true;
+                        target.GetComponent<Line>().attached.Add(gameObject);
+                        attached.Add(target);
+                        target.GetComponent<Collider>().enabled = true;
                     }
                     else if (type == 2)
                     {
@@ -198,19 +198,19 @@ public class Line : MonoBehaviour
                         // growing and look for the next target.
                         GameObject.FindGameObjectWithTag("End").GetComponent<WURMHOLE>().pickupLeft--;
                         checking = false;
-                        youhurt.GetComponent<Collider>().enabled = false;
-                        youhurt.GetComponent<Delegator>().actions.Invoke();
+                        target.GetComponent<Collider>().enabled = false;
+                        target.GetComponent<Delegator>().actions.Invoke();
                     }
                     else if(type == 5)
                     {
-                        youhurt.GetComponent<Delegator>().actions.Invoke();
+                        target.GetComponent<Delegator>().actions.Invoke();
                         checking = false;
                     }
                 }
             }
             RaycastHit hit;
             // Skips itself and its parent line, since the ray starts at the join.
-            if (Physics.Raycast(checker.transform.position, checker.transform.up, out hit) && hit.transform.gameObject != gameObject && hit.transform.gameObject != yourmom)
+            if (Physics.Raycast(checker.transform.position, checker.transform.up, out hit) && hit.transform.gameObject != gameObject && hit.transform.gameObject != parentLine)
             {
                 float score = Mathf.Abs(hit.point.x - checker.transform.position.x + (hit.point.y - checker.transform.position.y));
                 // Keeps the closest hit seen so far. A farther hit is ignored until the current
@@ -219,13 +219,13 @@ public class Line : MonoBehaviour
                 {
                     store = score;
                     point = hit.point;
-                    youhurt = hit.transform.gameObject;
+                    target = hit.transform.gameObject;
                     checking = true;
-                    if(xornot == 1 || xornot == 2)
+                    if(direction == 1 || direction == 2)
                     {
                         dontpass = hit.point.x;
                     }
-                    else if(xornot == 3 || xornot == 4)
+                    else if(direction == 3 || direction == 4)
                     {
                         dontpass = hit.point.y;
                     }
@@ -268,18 +268,18 @@ public class Line : MonoBehaviour
     private void CheckingForLine()
     {
         RaycastHit hit;
-        if (Physics.Raycast(checker.transform.position, checker.transform.up, out hit) && hit.transform.gameObject != youhurt && hit.transform.gameObject != gameObject && hit.transform.gameObject != yourmom)
+        if (Physics.Raycast(checker.transform.position, checker.transform.up, out hit) && hit.transform.gameObject != target && hit.transform.gameObject != gameObject && hit.transform.gameObject != parentLine)
         {
             if (hit.transform.tag == "Player" || hit.transform.tag == "RedLine")
             {
                 GameObject newLine = Instantiate(otherline, hit.point, Quaternion.Euler(new Vector3(0, 0, transform.eulerAngles.z))) as GameObject;
-                newLine.GetComponent<Line>().yourmom = hit.transform.gameObject;
+                newLine.GetComponent<Line>().parentLine = hit.transform.gameObject;
                 newLine.GetComponent<Line>().first = false;
                 newLine.GetComponent<Line>().startDir = true;
                 newLine.name = "Line";
                 hit.transform.GetComponent<Line>().attached.Add(newLine);
                 newLine.GetComponent<Line>().attached.Add(hit.transform.gameObject);
-                newLine.GetComponent<Line>().xornot = xornot;
+                newLine.GetComponent<Line>().direction = direction;
                 if(sounds != null)
                 {
                     Instantiate(sounds, Camera.main.transform.position, Quaternion.identity);
@@ -313,56 +313,56 @@ public class Line : MonoBehaviour
             // to the other.
             this.alive = false;
             GameObject newLine = Instantiate(otherline, checker.transform.position, Quaternion.Euler(new Vector3(0, 0, 180))) as GameObject;
-            newLine.GetComponent<Line>().yourmom = gameObject;
+            newLine.GetComponent<Line>().parentLine = gameObject;
             newLine.GetComponent<Line>().first = false;
             newLine.GetComponent<Line>().startDir = true;
-            this.youhurt = newLine;
+            this.target = newLine;
             newLine.name = "Line";
             attached.Add(newLine);
             newLine.GetComponent<Line>().attached.Add(gameObject);
-            newLine.GetComponent<Line>().xornot = 1;
+            newLine.GetComponent<Line>().direction = 1;
         }
         else if ((Input.GetKeyDown(KeyCode.RightArrow) || Input.GetKeyDown(KeyCode.D)) && alive && ((int)transform.eulerAngles.z == 90 || (int)transform.eulerAngles.z == 270) && waitTime + delay <= Time.time
             || alive && waitTime + delay <= Time.time && dirChange == 2 && ((int)transform.eulerAngles.z == 90 || (int)transform.eulerAngles.z == 270))
         {
             this.alive = false;
             GameObject newLine = Instantiate(otherline, checker.transform.position, Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
-            newLine.GetComponent<Line>().yourmom = gameObject;
+            newLine.GetComponent<Line>().parentLine = gameObject;
             newLine.GetComponent<Line>().first = false;
             newLine.GetComponent<Line>().startDir = true;
-            this.youhurt = newLine;
+            this.target = newLine;
             newLine.name = "Line";
             attached.Add(newLine);
             newLine.GetComponent<Line>().attached.Add(gameObject);
-            newLine.GetComponent<Line>().xornot = 2;
+            newLine.GetComponent<Line>().direction = 2;
         }
         else if ((Input.GetKeyDown(KeyCode.DownArrow) || Input.GetKeyDown(KeyCode.S)) && alive && ((int)transform.eulerAngles.z == 180 || (int)transform.eulerAngles.z == 0) && waitTime + delay <= Time.time
             || alive && waitTime + delay <= Time.time && dirChange == 4 && ((int)transform.eulerAngles.z == 180 || (int)transform.eulerAngles.z == 0))
         {
             this.alive = false;
             GameObject newLine = Instantiate(otherline, checker.transform.position, Quaternion.Euler(new Vector3(0, 0, 270))) as GameObject;
-            newLine.GetComponent<Line>().yourmom = gameObject;
+            newLine.GetComponent<Line>().parentLine = gameObject;
             newLine.GetComponent<Line>().first = false;
             newLine.GetComponent<Line>().startDir = true;
-            this.youhurt = newLine;
+            this.target = newLine;
             newLine.name = "Line";
             attached.Add(newLine);
             newLine.GetComponent<Line>().attached.Add(gameObject);
-            newLine.GetComponent<Line>().xornot = 4;
+            newLine.GetComponent<Line>().direction = 4;
         }
         else if ((Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W)) && alive && ((int)transform.eulerAngles.z == 180 || (int)transform.eulerAngles.z == 0) && waitTime + delay <= Time.time
             || alive && waitTime + delay <= Time.time && dirChange == 3 && ((int)transform.eulerAngles.z == 180 || (int)transform.eulerAngles.z == 0))
         {
             this.alive = false;
             GameObject newLine = Instantiate(otherline, checker.transform.position, Quaternion.Euler(new Vector3(0, 0, 90))) as GameObject;
-            newLine.GetComponent<Line>().yourmom = gameObject;
+            newLine.GetComponent<Line>().parentLine = gameObject;
             newLine.GetComponent<Line>().first = false;
             newLine.GetComponent<Line>().startDir = true;
-            this.youhurt = newLine;
+            this.target = newLine;
             newLine.name = "Line";
             attached.Add(newLine);
             newLine.GetComponent<Line>().attached.Add(gameObject);
-            newLine.GetComponent<Line>().xornot = 3;
+            newLine.GetComponent<Line>().direction = 3;
         }
     }
     /// <summary>
@@ -376,17 +376,17 @@ public class Line : MonoBehaviour
             if (!alive)
             {
                 // Neighbours are unlinked first so none of them keeps a reference to this
-                // destroyed object in youhurt, yourmom or attached.
+                // destroyed object in target, parentLine or attached.
                 for (int i = 0; i < attached.Count; i++)
                 {
                     attached[i].GetComponent<Line>().attached.Remove(gameObject);
-                    if (attached[i].GetComponent<Line>().youhurt == gameObject)
+                    if (attached[i].GetComponent<Line>().target == gameObject)
                     {
-                        attached[i].GetComponent<Line>().youhurt = null;
+                        attached[i].GetComponent<Line>().target = null;
                     }
-                    if (attached[i].GetComponent<Line>().yourmom == gameObject)
+                    if (attached[i].GetComponent<Line>().parentLine == gameObject)
                     {
-                        attached[i].GetComponent<Line>().yourmom = null;
+                        attached[i].GetComponent<Line>().parentLine = null;
                     }
                 }
                 other.GetComponent<Deletor>().dir = !other.GetComponent<Deletor>().dir;
@@ -415,13 +415,13 @@ public class Line : MonoBehaviour
                 for (int i = 0; i < attached.Count; i++)
                 {
                     attached[i].GetComponent<Line>().attached.Remove(gameObject);
-                    if (attached[i].GetComponent<Line>().youhurt == gameObject)
+                    if (attached[i].GetComponent<Line>().target == gameObject)
                     {
-                        attached[i].GetComponent<Line>().youhurt = null;
+                        attached[i].GetComponent<Line>().target = null;
                     }
-                    if (attached[i].GetComponent<Line>().yourmom == gameObject)
+                    if (attached[i].GetComponent<Line>().parentLine == gameObject)
                     {
-                        attached[i].GetComponent<Line>().yourmom = null;
+                        attached[i].GetComponent<Line>().parentLine = null;
                     }
                 }
                 other.GetComponent<Deletor>().dir = !other.GetComponent<Deletor>().dir;

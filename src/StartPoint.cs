@@ -29,13 +29,13 @@ public class StartPoint : MonoBehaviour {
 	    // has passed. Either kind spawns only once.
 	    if (!spawned && !altStart || (altStart && GameObject.FindGameObjectWithTag("End").GetComponent<WURMHOLE>().hitBy>=1 && !spawned && GameObject.FindGameObjectWithTag("End").GetComponent<WURMHOLE>().doneWait)) {
 			if (Input.GetKeyDown(KeyCode.LeftArrow) || Input.GetKeyDown(KeyCode.A)) {
-		   		// Rotation and xornot give the direction: left 180 and 1, right 0 and 2, up 90 and
+		   		// Rotation and direction go together: left 180 and 1, right 0 and 2, up 90 and
 		   		// 3, down 270 and 4.
 		   		GameObject lay = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,180))) as GameObject;
 			    lay.GetComponent<Line>().first = false;
 				lay.GetComponent<Line>().startDir=true;
 				lay.name = "Line";
-				lay.GetComponent<Line>().xornot=1;
+				lay.GetComponent<Line>().direction=1;
 				lay.GetComponent<Line>().movable=true;
 				spawned = true;
 			}
@@ -44,7 +44,7 @@ public class StartPoint : MonoBehaviour {
 				lay.GetComponent<Line>().first = false;
 				lay.GetComponent<Line>().startDir=true;
 				lay.name = "Line";
-				lay.GetComponent<Line>().xornot=2;
+				lay.GetComponent<Line>().direction=2;
 				lay.GetComponent<Line>().movable=true;
 				spawned = true;	
 			}
@@ -53,7 +53,7 @@ public class StartPoint : MonoBehaviour {
 				lay.GetComponent<Line>().first = false;
 				lay.GetComponent<Line>().startDir=true;
 				lay.name = "Line";
-				lay.GetComponent<Line>().xornot=3;
+				lay.GetComponent<Line>().direction=3;
 				lay.GetComponent<Line>().movable=true;
 				spawned = true;	
 			}
@@ -62,7 +62,7 @@ public class StartPoint : MonoBehaviour {
 				lay.GetComponent<Line>().first = false;
 				lay.GetComponent<Line>().startDir=true;
 				lay.name = "Line";
-				lay.GetComponent<Line>().xornot=4;
+				lay.GetComponent<Line>().direction=4;
 				lay.GetComponent<Line>().movable=true;
 				spawned = true;	
 		    }
