@@ -184,7 +184,7 @@ public class Line : MonoBehaviour
                         // hit: the first one only sets hitBy and ends this line.
                         if ((GameObject.FindGameObjectWithTag("End").GetComponent<WURMHOLE>().alt && (GameObject.FindGameObjectWithTag("End").GetComponent<WURMHOLE>().hitBy >= 1)) || !GameObject.FindGameObjectWithTag("End").GetComponent<WURMHOLE>().alt)
                         {
-                            GameObject.FindGameObjectWithTag("End").GetComponent<WURMHOLE>().StartShitUPPP();
+                            GameObject.FindGameObjectWithTag("End").GetComponent<WURMHOLE>().Activate();
                         }
                         else
                         {

@@ -12,7 +12,7 @@ public class WURMHOLE : MonoBehaviour {
     [System.NonSerialized] public int hitBy; public bool alt;
 	public float delay = 1;
 	private float waitTime; [System.NonSerialized] public bool doneWait;
-	private bool checker; public GameObject sounds;
+	private bool waitStarted; public GameObject sounds;
 	
 	void Start () {
 	}
@@ -20,7 +20,7 @@ public class WURMHOLE : MonoBehaviour {
     /// <summary>
     /// Fires every activator once; clearing alive makes later calls do nothing.
     /// </summary>
-    public void StartShitUPPP () {
+    public void Activate () {
        if (alive) {
           for (int i=0;i<activators.Count;i++) {
               activators[i].GetComponent<Delegator>().actions();
@@ -40,11 +40,11 @@ public class WURMHOLE : MonoBehaviour {
 			GetComponent<Collider>().enabled =  false;
 		}
 		// In alt mode the first hit starts a timer, and doneWait turns true delay seconds later.
-		if (alt && hitBy>=1 && !checker) {
+		if (alt && hitBy>=1 && !waitStarted) {
 			waitTime = Time.time;
-			checker = true;
+			waitStarted = true;
 		}
-		if (alt && checker && !doneWait && waitTime+delay < Time.time) {
+		if (alt && waitStarted && !doneWait && waitTime+delay < Time.time) {
 			doneWait = true;
 		}
 	}

@@ -116,7 +116,7 @@ public class LevelTests : GameTest
         Play("RightArrow 50");
         Assert.Equal(1, fired);
         Assert.Equal("CLEAR", Get<Text>("Message").text);
-        exit.StartShitUPPP();
+        exit.Activate();
         Assert.Equal(1, fired);
     }
 
