@@ -59,9 +59,9 @@ public class ColShift : MonoBehaviour
             // 1 takes ring 0's, and the last ring's colour drops off.
             for (int i = 0; i < rings.Count; i++)
             {
-                Color yolo = rings[i].GetComponent<SpriteRenderer>().color;
+                Color ringColor = rings[i].GetComponent<SpriteRenderer>().color;
                 rings[i].GetComponent<SpriteRenderer>().color = store;
-                store = yolo;
+                store = ringColor;
             }
         }
     }

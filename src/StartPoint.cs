@@ -31,39 +31,39 @@ public class StartPoint : MonoBehaviour {
 			if (Input.GetKeyDown(KeyCode.LeftArrow) || Input.GetKeyDown(KeyCode.A)) {
 		   		// Rotation and direction go together: left 180 and 1, right 0 and 2, up 90 and
 		   		// 3, down 270 and 4.
-		   		GameObject lay = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,180))) as GameObject;
-			    lay.GetComponent<Line>().first = false;
-				lay.GetComponent<Line>().startDir=true;
-				lay.name = "Line";
-				lay.GetComponent<Line>().direction=1;
-				lay.GetComponent<Line>().movable=true;
+		   		GameObject newLine = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,180))) as GameObject;
+			    newLine.GetComponent<Line>().first = false;
+				newLine.GetComponent<Line>().startDir=true;
+				newLine.name = "Line";
+				newLine.GetComponent<Line>().direction=1;
+				newLine.GetComponent<Line>().movable=true;
 				spawned = true;
 			}
 			else if (Input.GetKeyDown(KeyCode.RightArrow) || Input.GetKeyDown(KeyCode.D)) {
-		   		GameObject lay = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,0))) as GameObject;
-				lay.GetComponent<Line>().first = false;
-				lay.GetComponent<Line>().startDir=true;
-				lay.name = "Line";
-				lay.GetComponent<Line>().direction=2;
-				lay.GetComponent<Line>().movable=true;
+		   		GameObject newLine = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,0))) as GameObject;
+				newLine.GetComponent<Line>().first = false;
+				newLine.GetComponent<Line>().startDir=true;
+				newLine.name = "Line";
+				newLine.GetComponent<Line>().direction=2;
+				newLine.GetComponent<Line>().movable=true;
 				spawned = true;	
 			}
 		   else if (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W)) {
-		   		GameObject lay = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,90))) as GameObject;
-				lay.GetComponent<Line>().first = false;
-				lay.GetComponent<Line>().startDir=true;
-				lay.name = "Line";
-				lay.GetComponent<Line>().direction=3;
-				lay.GetComponent<Line>().movable=true;
+		   		GameObject newLine = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,90))) as GameObject;
+				newLine.GetComponent<Line>().first = false;
+				newLine.GetComponent<Line>().startDir=true;
+				newLine.name = "Line";
+				newLine.GetComponent<Line>().direction=3;
+				newLine.GetComponent<Line>().movable=true;
 				spawned = true;	
 			}
 		   else if (Input.GetKeyDown(KeyCode.DownArrow) || Input.GetKeyDown(KeyCode.S)) {
-		   		GameObject lay = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,270))) as GameObject;
-				lay.GetComponent<Line>().first = false;
-				lay.GetComponent<Line>().startDir=true;
-				lay.name = "Line";
-				lay.GetComponent<Line>().direction=4;
-				lay.GetComponent<Line>().movable=true;
+		   		GameObject newLine = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,270))) as GameObject;
+				newLine.GetComponent<Line>().first = false;
+				newLine.GetComponent<Line>().startDir=true;
+				newLine.name = "Line";
+				newLine.GetComponent<Line>().direction=4;
+				newLine.GetComponent<Line>().movable=true;
 				spawned = true;	
 		    }
 	   }

@@ -39,7 +39,7 @@ public class Surround : MonoBehaviour {
 		if (!checking) {
 			checking = true;
 			amount=0;
-			RaycastHit hit; float toppy; float bottomy; float righty; float lefty;
+			RaycastHit hit; float topDistance; float bottomDistance; float rightDistance; float leftDistance;
 			if (Physics.Raycast (transform.position, transform.up, out hit)) {
 				if (hit.transform.tag=="Player" || hit.transform.tag == "RedLine") {
 					if (hit.transform.GetComponent<Line>() != null) {
@@ -47,13 +47,13 @@ public class Surround : MonoBehaviour {
 							// This sums the x and y offsets before Abs, which is a distance only
 							// because the ray runs along one axis and the other offset is near
 							// zero.
-							toppy = Mathf.Abs(hit.point.x-transform.position.x + (hit.point.y-transform.position.y));
+							topDistance = Mathf.Abs(hit.point.x-transform.position.x + (hit.point.y-transform.position.y));
 							// The first dead line seen is kept; a later hit replaces it only if it
 							// is nearer than the stored line's centre along this axis.
 							if (top==null) {
 								top=hit.transform.gameObject;
 							}
-							else if (toppy<Mathf.Abs(top.transform.position.y-transform.position.y)) {
+							else if (topDistance<Mathf.Abs(top.transform.position.y-transform.position.y)) {
 								top=hit.transform.gameObject;
 							}
 						}
@@ -73,11 +73,11 @@ public class Surround : MonoBehaviour {
 				if (hit.transform.tag=="Player" || hit.transform.tag == "RedLine") {
 					if (hit.transform.GetComponent<Line>() != null) {
 						if (!hit.transform.GetComponent<Line>().alive) {
-							bottomy = Mathf.Abs(hit.point.x-transform.position.x + (hit.point.y-transform.position.y));
+							bottomDistance = Mathf.Abs(hit.point.x-transform.position.x + (hit.point.y-transform.position.y));
 							if (bottom==null) {
 								bottom=hit.transform.gameObject;
 							}
-							else if (bottomy<Mathf.Abs(bottom.transform.position.y-transform.position.y)) {
+							else if (bottomDistance<Mathf.Abs(bottom.transform.position.y-transform.position.y)) {
 								bottom=hit.transform.gameObject;
 							}
 						}
@@ -94,11 +94,11 @@ public class Surround : MonoBehaviour {
 				if (hit.transform.tag=="Player" || hit.transform.tag == "RedLine") {
 					if (hit.transform.GetComponent<Line>() != null) {
 						if (!hit.transform.GetComponent<Line>().alive) {
-							righty = Mathf.Abs(hit.point.x-transform.position.x + (hit.point.y-transform.position.y));
+							rightDistance = Mathf.Abs(hit.point.x-transform.position.x + (hit.point.y-transform.position.y));
 							if (right==null) {
 								right=hit.transform.gameObject;
 							}
-							else if (righty<Mathf.Abs(right.transform.position.x-transform.position.x)) {
+							else if (rightDistance<Mathf.Abs(right.transform.position.x-transform.position.x)) {
 								right=hit.transform.gameObject;
 							}
 						}
@@ -115,11 +115,11 @@ public class Surround : MonoBehaviour {
 				if (hit.transform.tag=="Player" || hit.transform.tag == "RedLine") {
 					if (hit.transform.GetComponent<Line>() != null) {
 						if (!hit.transform.GetComponent<Line>().alive) {
-							lefty = Mathf.Abs(hit.point.x-transform.position.x + (hit.point.y-transform.position.y));
+							leftDistance = Mathf.Abs(hit.point.x-transform.position.x + (hit.point.y-transform.position.y));
 							if (left==null) {
 								left=hit.transform.gameObject;
 							}
-							else if (lefty<Mathf.Abs(left.transform.position.x-transform.position.x)) {
+							else if (leftDistance<Mathf.Abs(left.transform.position.x-transform.position.x)) {
 								left=hit.transform.gameObject;
 							}
 						}
