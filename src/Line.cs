@@ -272,7 +272,7 @@ public class Line : MonoBehaviour
         {
             if (hit.transform.tag == "Player" || hit.transform.tag == "RedLine")
             {
-                GameObject newLine = Instantiate(otherline, hit.point, Quaternion.Euler(new Vector3(0, 0, transform.eulerAngles.z))) as GameObject;
+                GameObject newLine = Instantiate(otherline, hit.point, Quaternion.Euler(new Vector3(0, 0, transform.eulerAngles.z)));
                 newLine.GetComponent<Line>().parentLine = hit.transform.gameObject;
                 newLine.GetComponent<Line>().first = false;
                 newLine.GetComponent<Line>().startDir = true;
@@ -312,7 +312,7 @@ public class Line : MonoBehaviour
             // The old segment stops and the new one grows from the checker tip, with each linked
             // to the other.
             this.alive = false;
-            GameObject newLine = Instantiate(otherline, checker.transform.position, Quaternion.Euler(new Vector3(0, 0, 180))) as GameObject;
+            GameObject newLine = Instantiate(otherline, checker.transform.position, Quaternion.Euler(new Vector3(0, 0, 180)));
             newLine.GetComponent<Line>().parentLine = gameObject;
             newLine.GetComponent<Line>().first = false;
             newLine.GetComponent<Line>().startDir = true;
@@ -326,7 +326,7 @@ public class Line : MonoBehaviour
             || alive && waitTime + delay <= Time.time && dirChange == 2 && ((int)transform.eulerAngles.z == 90 || (int)transform.eulerAngles.z == 270))
         {
             this.alive = false;
-            GameObject newLine = Instantiate(otherline, checker.transform.position, Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            GameObject newLine = Instantiate(otherline, checker.transform.position, Quaternion.Euler(new Vector3(0, 0, 0)));
             newLine.GetComponent<Line>().parentLine = gameObject;
             newLine.GetComponent<Line>().first = false;
             newLine.GetComponent<Line>().startDir = true;
@@ -340,7 +340,7 @@ public class Line : MonoBehaviour
             || alive && waitTime + delay <= Time.time && dirChange == 4 && ((int)transform.eulerAngles.z == 180 || (int)transform.eulerAngles.z == 0))
         {
             this.alive = false;
-            GameObject newLine = Instantiate(otherline, checker.transform.position, Quaternion.Euler(new Vector3(0, 0, 270))) as GameObject;
+            GameObject newLine = Instantiate(otherline, checker.transform.position, Quaternion.Euler(new Vector3(0, 0, 270)));
             newLine.GetComponent<Line>().parentLine = gameObject;
             newLine.GetComponent<Line>().first = false;
             newLine.GetComponent<Line>().startDir = true;
@@ -354,7 +354,7 @@ public class Line : MonoBehaviour
             || alive && waitTime + delay <= Time.time && dirChange == 3 && ((int)transform.eulerAngles.z == 180 || (int)transform.eulerAngles.z == 0))
         {
             this.alive = false;
-            GameObject newLine = Instantiate(otherline, checker.transform.position, Quaternion.Euler(new Vector3(0, 0, 90))) as GameObject;
+            GameObject newLine = Instantiate(otherline, checker.transform.position, Quaternion.Euler(new Vector3(0, 0, 90)));
             newLine.GetComponent<Line>().parentLine = gameObject;
             newLine.GetComponent<Line>().first = false;
             newLine.GetComponent<Line>().startDir = true;

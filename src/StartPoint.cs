@@ -31,7 +31,7 @@ public class StartPoint : MonoBehaviour {
 			if (Input.GetKeyDown(KeyCode.LeftArrow) || Input.GetKeyDown(KeyCode.A)) {
 		   		// Rotation and direction go together: left 180 and 1, right 0 and 2, up 90 and
 		   		// 3, down 270 and 4.
-		   		GameObject newLine = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,180))) as GameObject;
+		   		GameObject newLine = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,180)));
 			    newLine.GetComponent<Line>().first = false;
 				newLine.GetComponent<Line>().startDir=true;
 				newLine.name = "Line";
@@ -40,7 +40,7 @@ public class StartPoint : MonoBehaviour {
 				spawned = true;
 			}
 			else if (Input.GetKeyDown(KeyCode.RightArrow) || Input.GetKeyDown(KeyCode.D)) {
-		   		GameObject newLine = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,0))) as GameObject;
+		   		GameObject newLine = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,0)));
 				newLine.GetComponent<Line>().first = false;
 				newLine.GetComponent<Line>().startDir=true;
 				newLine.name = "Line";
@@ -49,7 +49,7 @@ public class StartPoint : MonoBehaviour {
 				spawned = true;	
 			}
 		   else if (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W)) {
-		   		GameObject newLine = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,90))) as GameObject;
+		   		GameObject newLine = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,90)));
 				newLine.GetComponent<Line>().first = false;
 				newLine.GetComponent<Line>().startDir=true;
 				newLine.name = "Line";
@@ -58,7 +58,7 @@ public class StartPoint : MonoBehaviour {
 				spawned = true;	
 			}
 		   else if (Input.GetKeyDown(KeyCode.DownArrow) || Input.GetKeyDown(KeyCode.S)) {
-		   		GameObject newLine = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,270))) as GameObject;
+		   		GameObject newLine = Instantiate (line, transform.position, Quaternion.Euler(new Vector3(0,0,270)));
 				newLine.GetComponent<Line>().first = false;
 				newLine.GetComponent<Line>().startDir=true;
 				newLine.name = "Line";
